@@ -1,0 +1,95 @@
+using Soltatra.App.ViewModels;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Soltatra.App.Views
+{
+    public partial class ServiceView : UserControl
+    {
+        private readonly ServiceViewModel _serviceViewModel;
+        /// <summary>
+        /// Cached detail page, created on the first click and reused for later clicks.
+        /// </summary>
+        private ServiceDetailView? _serviceDetailView;
+
+        public ServiceView()
+        {
+            InitializeComponent();
+            _serviceViewModel = new ServiceViewModel();
+            DataContext = _serviceViewModel;
+
+            Loaded += ServiceView_Loaded;
+            Unloaded += ServiceView_Unloaded;
+        }
+
+        private async void ServiceView_Loaded(object sender, RoutedEventArgs e)
+        {
+            // First page of 20 subscriptions; later pages come from LoadServicesMore.
+            await _serviceViewModel.LoadServices(1, 20);
+        }
+
+        private void ServiceView_Unloaded(object sender, RoutedEventArgs e)
+        {
+            Loaded -= ServiceView_Loaded;
+            Unloaded -= ServiceView_Unloaded;
+            // Drops the cached detail view so it is not kept with this page.
+            _serviceDetailView = null;
+            (_serviceViewModel as IDisposable)?.Dispose();
+            DataContext = null;
+        }
+
+
+        private async void OnServiceClick(object sender, MouseButtonEventArgs e)
+        {
+            if (Application.Current.MainWindow is MainWindow window
+                && sender is FrameworkElement fe
+                && fe.DataContext is Telsavex.Core.Services.ServiceItemModel item)
+            {
+                // Items not in use cannot be opened.
+                if (item.IsUsed == false)
+                {
+                    return;
+                }
+
+                // The view is cached by instance, not by SubId: after the first click, clicking a
+                // different subscription reuses the view built for the first one.
+                if (_serviceDetailView == null)
+                {
+                    _serviceDetailView = new ServiceDetailView(item.SubId);
+                }
+
+                await window.NavigateToPage(_serviceDetailView);
+            }
+
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// 스크롤바가 하단에 도달했을 때 다음 페이지 호출 진행
+        /// </summary>
+        private async void ScrollService_Change(object sender, ScrollChangedEventArgs e)
+        {
+            // Skips events raised by items being added or resizing, so only real scrolling can
+            // request more.
+            if (e.ExtentHeightChange != 0 || e.ViewportHeightChange != 0)
+                return;  // 레이아웃 재계산 중일 때는 무시
+
+            if (sender is not ScrollViewer scrollviewer)
+                return;
+
+            // Zero when everything fits; also keeps the ratio division from dividing by zero.
+            if (scrollviewer.ScrollableHeight == 0)
+                return;
+
+            var ratio = scrollviewer.VerticalOffset / scrollviewer.ScrollableHeight;
+            // Ratio 1 is the bottom edge; IsMoreLoading keeps a second request from starting while
+            // one runs.
+            if (ratio >= 1 && !_serviceViewModel.IsMoreLoading)
+            {
+                await _serviceViewModel.LoadServicesMore();
+            }
+        }
+    }
+}
