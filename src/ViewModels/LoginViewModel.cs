@@ -72,6 +72,32 @@ namespace Soltatra.App.ViewModels
         }
 
         /// <summary>
+        /// Signs in as the saved AutoLoginId with its saved refresh token; a refusal leaves the
+        /// user on the login form.
+        /// </summary>
+        public async Task AutoLogin()
+        {
+            var userId = SecureSettings.Options.AutoLoginId;
+            try
+            {
+                await _authClient.Refresh(userId);
+                App.State.IsLogin = true;
+                App.State.CurrentUserId = userId;
+                Ui?.Invoke(this, new UiSignal<LoginEvents, object>(LoginEvents.LoginSucced, null));
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                LogManager.Instance.Log($"자동 로그인 실패: {ex.Message}");
+                Ui?.Invoke(this, new UiSignal<LoginEvents, object>(LoginEvents.Unauthorized, null));
+            }
+            catch (Exception ex)
+            {
+                LogManager.Instance.Log($"요청 실패: {ex}");
+                Ui?.Invoke(this, new UiSignal<LoginEvents, object>(LoginEvents.Exception, null));
+            }
+        }
+
+        /// <summary>
         /// A second call does nothing; clearing Ui drops every view subscriber at once.
         /// </summary>
         public void Dispose()

@@ -99,6 +99,7 @@ namespace Soltatra.App.ViewModels
             if (Application.Current.MainWindow is Views.MainWindow window)
             {
                 await window.NavigateToPage(new Views.SettingView(), false);
+                ShowMainWindow();
             }
         }
         private async Task MoveLoginOrLogout()

@@ -48,7 +48,7 @@ namespace Soltatra.App.Views
             {
                 // Opens the notice in the default browser, built from the HomeURL setting and the
                 // item's No.
-                Process.Start($"{SecureSettings.Options.HomeURL}/support/notice/{item.No}");
+                Process.Start(new ProcessStartInfo($"{SecureSettings.Options.HomeURL}/support/notice/{item.No}") { UseShellExecute = true });
             }
 
             // Marked handled even when the click is not on a notice, so it does not bubble

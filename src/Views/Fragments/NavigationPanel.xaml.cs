@@ -5,6 +5,7 @@ using Soltatra.App.Constants;
 using Soltatra.App.Navigation;
 using Soltatra.App.Services;
 using Soltatra.App.Services.Interface;
+using Soltatra.App.ViewModels;
 using Soltatra.App.Views.MessageBox;
 using MaterialDesignThemes.Wpf;
 using System;
@@ -61,7 +62,7 @@ namespace Soltatra.App.Views.Fragments
         private void HomePageLink_Click(object sender, RoutedEventArgs e)
         {
             // An empty string is passed when HomeURL is null.
-            Process.Start(SecureSettings.Options.HomeURL ?? "");
+            Process.Start(new ProcessStartInfo(SecureSettings.Options.HomeURL ?? "") { UseShellExecute = true });
         }
 
         private async void Logout_Click(object sender, RoutedEventArgs e)
