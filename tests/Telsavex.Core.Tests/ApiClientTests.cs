@@ -1,4 +1,5 @@
 using Telsavex.Core.API;
+using Telsavex.Core.Security;
 
 namespace Telsavex.Core.Tests;
 
@@ -41,5 +42,10 @@ public class ApiClientTests
         var all = first.Concat(second).ToList();
         Assert.Equal(all.OrderByDescending(n => n.CreatedAt).Select(n => n.No), all.Select(n => n.No));
         Assert.Equal(22, all.Select(n => n.No).Distinct().Count());
+
+        // The page that NoticeView opens in the browser.
+        using var http = new HttpClient();
+        var page = await http.GetStringAsync($"{SecureSettings.Options.HomeURL}/support/notice/{first[0].No}");
+        Assert.Contains(first[0].Title, page);
     }
 }
