@@ -44,10 +44,11 @@ namespace Soltatra.App.Views
         {
             if (Application.Current.MainWindow is MainWindow window
                 && sender is FrameworkElement fe
-                && fe.DataContext is Telsavex.Core.Services.NoticeItemModel item)
+                && fe.DataContext is Telsavex.Core.Services.NoticeItemModel item
+                && !string.IsNullOrEmpty(SecureSettings.Options.HomeURL))
             {
                 // Opens the notice in the default browser, built from the HomeURL setting and the
-                // item's No.
+                // item's No; nothing opens while HomeURL is empty.
                 Process.Start(new ProcessStartInfo($"{SecureSettings.Options.HomeURL}/support/notice/{item.No}") { UseShellExecute = true });
             }
 

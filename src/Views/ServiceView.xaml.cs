@@ -10,9 +10,10 @@ namespace Soltatra.App.Views
     {
         private readonly ServiceViewModel _serviceViewModel;
         /// <summary>
-        /// Cached detail page, created on the first click and reused for later clicks.
+        /// Cached detail page, reused while the same subscription is clicked again.
         /// </summary>
         private ServiceDetailView? _serviceDetailView;
+        private string? _serviceDetailSubId;
 
         public ServiceView()
         {
@@ -53,11 +54,11 @@ namespace Soltatra.App.Views
                     return;
                 }
 
-                // The view is cached by instance, not by SubId: after the first click, clicking a
-                // different subscription reuses the view built for the first one.
-                if (_serviceDetailView == null)
+                // A different subscription gets its own detail view.
+                if (_serviceDetailView == null || _serviceDetailSubId != item.SubId)
                 {
                     _serviceDetailView = new ServiceDetailView(item.SubId);
+                    _serviceDetailSubId = item.SubId;
                 }
 
                 await window.NavigateToPage(_serviceDetailView);

@@ -61,8 +61,9 @@ namespace Soltatra.App.Views.Fragments
 
         private void HomePageLink_Click(object sender, RoutedEventArgs e)
         {
-            // An empty string is passed when HomeURL is null.
-            Process.Start(new ProcessStartInfo(SecureSettings.Options.HomeURL ?? "") { UseShellExecute = true });
+            // Nothing opens while HomeURL is empty.
+            if (string.IsNullOrEmpty(SecureSettings.Options.HomeURL)) return;
+            Process.Start(new ProcessStartInfo(SecureSettings.Options.HomeURL) { UseShellExecute = true });
         }
 
         private async void Logout_Click(object sender, RoutedEventArgs e)
