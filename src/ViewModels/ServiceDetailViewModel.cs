@@ -95,7 +95,7 @@ namespace Soltatra.App.ViewModels
             var box = _dialogService.ShowConnecting();
             // 취소 버튼은 연결 시도를 끊으므로 실패 알림을 띄우지 않습니다.
             var cancelled = false;
-            box.btnOk.Click += (_, _) => cancelled = true;
+            box.btnCancel.Click += (_, _) => cancelled = true;
             var connected = await VpnConnection.Instance.ConnectAsync(Service);
             box.Close_Box();
 

@@ -42,7 +42,7 @@ namespace Soltatra.App.Views.MessageBox
         /// The disconnect runs on a worker thread so the UI keeps animating; this box is not closed
         /// here, so whoever showed it must call Close_Box.
         /// </summary>
-        private async void Confirm_Click(object sender, RoutedEventArgs e)
+        private async void Cancel_Click(object sender, RoutedEventArgs e)
         {
             var model = await Task.Run(async () =>
             {
