@@ -44,7 +44,7 @@ namespace Soltatra.App.Views.MessageBox
         /// </summary>
         private async void Cancel_Click(object sender, RoutedEventArgs e)
         {
-            var model = await Task.Run(async () =>
+            await Task.Run(async () =>
             {
                 return await VpnConnection.Instance.DisconnectAsync();
             });
