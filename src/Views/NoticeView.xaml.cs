@@ -69,7 +69,7 @@ namespace Soltatra.App.Views
         /// <summary>
         /// 스크롤바가 하단에 도달했을 때 다음 페이지 호출 진행
         /// </summary>
-        private async void ScrollService_Change(object sender, ScrollChangedEventArgs e)
+        private async void ScrollNotice_Change(object sender, ScrollChangedEventArgs e)
         {
             // Size changes come from items being added or layout; only pure scrolling should
             // trigger paging.
