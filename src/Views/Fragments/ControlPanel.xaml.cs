@@ -12,12 +12,12 @@ namespace Soltatra.App.Views.Fragments
     /// </summary>
     public partial class ControlPanel : UserControl
     {
-        private ControlPanelModel _mv;
+        private ControlPanelModel _vm;
         public ControlPanel()
         {
             InitializeComponent();
-            _mv = new ControlPanelModel();
-            DataContext = _mv;
+            _vm = new ControlPanelModel();
+            DataContext = _vm;
         }
 
         private void DragPoint(object sender, MouseButtonEventArgs e)
