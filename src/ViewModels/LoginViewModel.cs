@@ -107,7 +107,7 @@ namespace Soltatra.App.ViewModels
 
             // 이벤트 구독 해제
             Ui = null;
-            (_authClient as IDisposable)?.Dispose();
+            _authClient.Dispose();
         }
     }
 }

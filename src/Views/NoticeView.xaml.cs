@@ -2,7 +2,6 @@ using Telsavex.Core.Security;
 using Soltatra.App.Navigation;
 using Soltatra.App.ViewModels;
 using Soltatra.App.Views.MessageBox;
-using System;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
@@ -36,7 +35,7 @@ namespace Soltatra.App.Views
             // navigation creates a new NoticeView each time.
             Loaded -= NoticeView_Loaded;
             Unloaded -= NoticeView_Unloaded;
-            (_noticeViewModel as IDisposable)?.Dispose();
+            _noticeViewModel.Dispose();
             this.DataContext = null;
         }
 

@@ -47,7 +47,7 @@ namespace Soltatra.App.Views
             // _vm null; this view is meant to be shown once.
             Unloaded -= ServiceDetailView_Unloaded;
             _vm?.UnSubscribeEvents();
-            (_vm as IDisposable)?.Dispose();
+            _vm?.Dispose();
             DataContext = null;
             _vm = null!;
         }

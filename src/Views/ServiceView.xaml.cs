@@ -1,5 +1,4 @@
 using Soltatra.App.ViewModels;
-using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -37,7 +36,7 @@ namespace Soltatra.App.Views
             Unloaded -= ServiceView_Unloaded;
             // Drops the cached detail view so it is not kept with this page.
             _serviceDetailView = null;
-            (_serviceViewModel as IDisposable)?.Dispose();
+            _serviceViewModel.Dispose();
             DataContext = null;
         }
 
