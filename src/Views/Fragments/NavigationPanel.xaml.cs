@@ -79,9 +79,7 @@ namespace Soltatra.App.Views.Fragments
 
                 // Logout only proceeds while the main window is MainWindow, since navigation goes
                 // through it.
-                Window currentMainWindow = Application.Current.MainWindow;
-
-                if (currentMainWindow is MainWindow window)
+                if (Application.Current.MainWindow is MainWindow window)
                 {
                     // 인증 정보를 초기화합니다.
                     SecureSettings.Update(s =>
